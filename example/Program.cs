@@ -39,7 +39,7 @@ public static class Program
 	}
 
 	// a touch on the button whose handler is name; a toggle of that name switches first, as EZ GUI does;
-	// the touch lifts after one frame
+	// the touch is held through the next frame and lifts after it
 	public static void Tap(string name)
 	{
 		GameObject button = GameObject.Find(name);
@@ -52,7 +52,6 @@ public static class Program
 		else
 			handler.GetType().GetMethod(name, Type.EmptyTypes).Invoke(handler, null);
 		Input.Press("mouse0");
-		Engine.Frame();
 	}
 
 	// up, down, right, a, z or escape, held for one frame

@@ -9,7 +9,7 @@ public class OpenFeintFacade
 	public void Init(string name, string key, string secret, string id, int mode)
 	{
 		loggedIn = true;
-		Console.WriteLine("init " + name);
+		Console.WriteLine("init");
 	}
 
 	public bool isUserLoggedIn()
