@@ -516,8 +516,10 @@ namespace UnityEngine
 			AwakeNew();
 		}
 
+		// a load asked for between frames, by a touch, takes effect before the next one
 		public static void Frame()
 		{
+			LoadPending();
 			Time.deltaTime = Time.timeScale / 30;
 			Time.time += Time.deltaTime;
 			AwakeNew();
@@ -539,6 +541,11 @@ namespace UnityEngine
 				destroys.Remove(destroy);
 			}
 			Input.EndFrame();
+			LoadPending();
+		}
+
+		static void LoadPending()
+		{
 			if (Application.pending != null)
 			{
 				string name = Application.pending;

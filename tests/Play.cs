@@ -38,6 +38,44 @@ public static class Play
 		Program.Start();
 	}
 
+	// story level n open and loaded, not opted in to the leaderboard unless the prefs say so
+	public static void Level(int n, params (string key, int value)[] prefs)
+	{
+		Fresh(new[] { ("Locked Level", Math.Max(n + 1, 2)), ("of", 2) }.Concat(prefs).ToArray());
+		Program.Tap("Level" + n);
+		Program.Run(1);
+	}
+
+	// runs until the level's end or complete panel comes, a minute at most
+	public static string RunToPanel()
+	{
+		for (int i = 0; i < 1800 && (Panel("GUI_Ingame") == null || Panel("GUI_Ingame") == "PanelIngame"); i++)
+			Program.Run(1);
+		return Panel("GUI_Ingame");
+	}
+
+	// puts the player that many meters into the level
+	public static void Move(float meters)
+	{
+		GameObject.Find("Player").transform.position = new Vector3(0, 0, meters * 10);
+	}
+
+	public static float Meters()
+	{
+		return GameObject.Find("Player").transform.position.z / 10;
+	}
+
+	public static string Text(string name)
+	{
+		return Find<SpriteText>(name).Text;
+	}
+
+	// the sprites of the scene that are shown
+	public static string[] Shown()
+	{
+		return Engine.scene.Where(g => g.GetComponent<PackedSprite>() != null && !g.GetComponent<PackedSprite>().hidden).Select(g => g.name).ToArray();
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
