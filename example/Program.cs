@@ -105,7 +105,7 @@ public static class Program
 				screen.Append("ahead " + shown.name + " in " + ((shown.transform.position.z - player.transform.position.z) / 10).ToString("0.#") + " m\n");
 		}
 		if (player != null)
-			screen.Append("lives " + ThirdPersonController.playerLives + ", meters " + ThirdPersonController.meters + ", speed " + ThirdPersonController.playerSpeed.ToString("0.#") + ", time scale " + Time.timeScale + "\n");
+			screen.Append("lives " + ThirdPersonController.playerLives + ", meters " + ThirdPersonController.meters + ", speed " + ThirdPersonController.playerSpeed.ToString("0.#") + ", tube " + ThirdPersonController.tubeState + ", time scale " + Time.timeScale + "\n");
 		screen.Append("volume " + AudioListener.volume + "\n");
 		screen.Append("prefs " + string.Join(", ", PlayerPrefs.values.Select(p => p.Key + " " + p.Value)) + "\n");
 		return screen.ToString();

@@ -158,7 +158,7 @@ public class ThirdPersonController : MonoBehaviour {
 			
 		} else if(animation.IsPlaying ("jump") || animation.IsPlaying("slide") || animation.IsPlaying("dive") || animation.IsPlaying("swing") || animation.IsPlaying("tube_up")) {
 		
-			if(animation["slide"].normalizedTime > slideLength || animation["swing"].normalizedTime > swingLength || animation["dive"].normalizedTime > diveLength || animation["jump"].normalizedTime > diveLength || !(animation["tube_up"].normalizedTime <= tubeupLength)) {
+			if(animation["slide"].normalizedTime > slideLength || animation["swing"].normalizedTime > swingLength || animation["dive"].normalizedTime > diveLength || animation["jump"].normalizedTime > jumpLength || !(animation["tube_up"].normalizedTime <= tubeupLength)) {
 				
 			
 			if(animation.IsPlaying("slide")) {

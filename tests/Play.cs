@@ -46,12 +46,25 @@ public static class Play
 		Program.Run(1);
 	}
 
-	// runs until the level's end or complete panel comes, a minute at most
+	// runs frames until done, a minute at most
+	public static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 1800 && !done(); i++)
+			Program.Run(1);
+	}
+
+	// runs until the level's end or complete panel comes
 	public static string RunToPanel()
 	{
-		for (int i = 0; i < 1800 && (Panel("GUI_Ingame") == null || Panel("GUI_Ingame") == "PanelIngame"); i++)
-			Program.Run(1);
+		RunUntil(() => Panel("GUI_Ingame") != null && Panel("GUI_Ingame") != "PanelIngame");
 		return Panel("GUI_Ingame");
+	}
+
+	// the player's animation playing, and how far
+	public static string Playing(string part = "Player")
+	{
+		AnimationState state = GameObject.Find(part).animation.Cast<AnimationState>().FirstOrDefault(s => s.enabled);
+		return state == null ? "none" : state.name;
 	}
 
 	// puts the player that many meters into the level
