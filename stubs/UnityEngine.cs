@@ -528,9 +528,8 @@ namespace UnityEngine
 				behaviour.started = true;
 				Send(behaviour, "Start");
 			}
-			foreach (MonoBehaviour behaviour in Behaviours(null))
-				if (behaviour.enabled && scene.Contains(behaviour.gameObject))
-					Send(behaviour, "Update");
+			foreach (MonoBehaviour behaviour in Behaviours(null).Where(b => b.enabled))
+				Send(behaviour, "Update");
 			foreach (GameObject gameObject in scene)
 				foreach (Animation animation in gameObject.GetComponents(typeof(Animation)))
 					animation.Advance();
@@ -629,14 +628,14 @@ namespace UnityEngine
 		static void Triggers()
 		{
 			List<Collider> colliders = scene.SelectMany(g => g.GetComponents(typeof(Collider))).Cast<Collider>().ToList();
+			List<Collider> moving = colliders.Where(c => c.gameObject.GetComponent<Rigidbody>() != null).ToList();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++)
+			for (int i = 0; i < moving.Count; i++)
+				foreach (Collider other in colliders.Where(c => moving.IndexOf(c) < 0 || moving.IndexOf(c) > i))
 				{
-					Collider a = colliders[i], b = colliders[j];
-					float za = a.transform.position.z, zb = b.transform.position.z;
-					if ((a.gameObject.GetComponent<Rigidbody>() != null || b.gameObject.GetComponent<Rigidbody>() != null) && za <= zb + b.length && zb <= za + a.length)
-						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+					float z = moving[i].transform.position.z, zOther = other.transform.position.z;
+					if (z <= zOther + other.length && zOther <= z + moving[i].length)
+						now.Add(new KeyValuePair<Collider, Collider>(moving[i], other));
 				}
 			foreach (KeyValuePair<Collider, Collider> pair in now.Where(p => !touching.Contains(p)))
 				Meet(pair, "OnTriggerEnter");
