@@ -65,8 +65,7 @@ public class LevelTests
 	{
 		Play.Level(1, ("of", 1));
 		Program.Tap("ButtonStart");
-		while (!Object_Collider.levelComplete)
-			Program.Run(1);
+		Play.RunUntil(() => Object_Collider.levelComplete);
 		float end = Time.time;
 		Assert.Equal("PanelComplete", Play.RunToPanel());
 		Assert.InRange(Time.time - end, 1.5f, 1.55f);
@@ -141,8 +140,7 @@ public class LevelTests
 		Program.Place("Obstacle_Jump1_prefab", 20);
 		Program.Place("Obstacle_Jump1_prefab", 35);
 		Program.Tap("ButtonStart");
-		while (!Object_Collider.gameOver)
-			Program.Run(1);
+		Play.RunUntil(() => Object_Collider.gameOver);
 		float over = Time.time;
 		Assert.Equal("PanelEnd", Play.RunToPanel());
 		Assert.InRange(Time.time - over, 1.5f, 1.55f);
