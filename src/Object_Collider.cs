@@ -3,8 +3,8 @@
  * body parts enter its trigger: footstep sounds, slow motion, tube and swing states, level
  * completion, or a shock that costs a life. Its state is static and shared through
  * ThirdPersonController, InGame and MainMenu fields, so every copy reads and writes the same
- * flags. Awake resets those flags because statics last across scene loads, and OnTriggerExit
- * undoes a pending tube or swing state when the player leaves without acting.
+ * flags. Awake resets those flags when a level loads, because statics last across scene loads,
+ * and OnTriggerExit undoes a pending tube or swing state when the player leaves without acting.
  */
 using System;
 
@@ -64,9 +64,11 @@ public class Object_Collider : UnityEngine.MonoBehaviour
         slowmoClip = UnityEngine.Resources.Load("Audio/slowmo1") as UnityEngine.AudioClip;
         
         //Reset Variables
+        // Only the copies that wake with a newly loaded level reset these, so it does not start with
+        // slow motion, completion or game over left from an earlier run; copies made later keep them.
+        if (UnityEngine.Time.timeSinceLevelLoad > 0)
+            return;
         slowMo = false;
-        // Each copy resets these in Awake so a new level does not start with slow motion,
-        // completion or game over left from an earlier run.
         playSteps = true;
         levelComplete = false;
         gameOver = false;

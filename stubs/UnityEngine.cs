@@ -444,6 +444,8 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime;
 		public static float timeScale = 1;
+		// 0 while the objects of a newly loaded scene wake
+		public static float timeSinceLevelLoad;
 	}
 
 	public enum RuntimePlatform
@@ -512,6 +514,7 @@ namespace UnityEngine
 			destroys.Clear();
 			touching.Clear();
 			Application.loadedLevelName = name;
+			Time.timeSinceLevelLoad = 0;
 			Application.levels[name]();
 			AwakeNew();
 		}
@@ -522,6 +525,7 @@ namespace UnityEngine
 			LoadPending();
 			Time.deltaTime = Time.timeScale / 30;
 			Time.time += Time.deltaTime;
+			Time.timeSinceLevelLoad += Time.deltaTime;
 			AwakeNew();
 			foreach (MonoBehaviour behaviour in Behaviours(null).Where(b => b.enabled && !b.started))
 			{

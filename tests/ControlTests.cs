@@ -162,9 +162,10 @@ public class ControlTests
 	{
 		Running();
 		Program.Place("Object_SlowmoStart_prefab", 5);
-		Program.Place("Object_SlowmoStop_prefab", 15);
 		AudioSource music = GameObject.Find("InGame").audio;
 		Play.RunUntil(() => Object_Collider.slowMo);
+		// laid during slow motion, it keeps it
+		Program.Place("Object_SlowmoStop_prefab", 10);
 		Program.Run(1);
 		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Equal(0.5f, Play.Find<AudioSource>("L_toes").pitch);
