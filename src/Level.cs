@@ -173,7 +173,7 @@ public class Level : MonoBehaviour
 			if (MainMenu.level == "SR_Level15")
 			{
 				achievement = 870442;
-				ReportAchievement(""+801482);
+				ReportAchievement("801482");
 				if (levelScore == fullScore)
 					achievement2 = 870452;
 			}
@@ -196,7 +196,7 @@ public class Level : MonoBehaviour
 				print(highScore);
 				if (highScore == fullScore*15)
 				{
-					ReportAchievement(""+801492);
+					ReportAchievement("801492");
 				}
 				
 				ReportScore("616264", highScore);

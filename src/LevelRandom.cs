@@ -114,9 +114,8 @@ public class LevelRandom : MonoBehaviour
 			
 			if (bg.transform.position.z - target.transform.position.z < -300)
 			{	
-				float z = bg.transform.position.z + 450;
 				var v3 = bg.transform.position;
-				v3.z = z;
+				v3.z += 450;
 				bg.transform.position = v3;
 			}
 		}

@@ -144,7 +144,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
         
         // Every lookup below expects the named objects to exist in the menu scene, because the
         // results are used without null checks.
-        panelMgr = UnityEngine.GameObject.Find("PanelManager") as UnityEngine.GameObject;
+        panelMgr = UnityEngine.GameObject.Find("PanelManager");
         panelMgrInst = panelMgr.GetComponent("UIPanelManager") as UIPanelManager;
         
         soundButton = UnityEngine.GameObject.Find("ToggleSound");
@@ -210,39 +210,39 @@ public class MainMenu : UnityEngine.MonoBehaviour
         // hidden first, then exactly one is shown; without the hiding step, sprites left from the
         // scene setup could overlap.
         for(int i = 1; i < 16; i++) {
-            Button = UnityEngine.GameObject.Find("ButtonLvl" + i) as UnityEngine.GameObject;
-            ButtonTransform = Button.transform.Find("Locked") as UnityEngine.Transform;
+            Button = UnityEngine.GameObject.Find("ButtonLvl" + i);
+            ButtonTransform = Button.transform.Find("Locked");
             starSprite = ButtonTransform.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
-            ButtonTransform = Button.transform.Find("StarBronze") as UnityEngine.Transform;
+            ButtonTransform = Button.transform.Find("StarBronze");
             starSprite = ButtonTransform.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
-            ButtonTransform = Button.transform.Find("StarSilver") as UnityEngine.Transform;
+            ButtonTransform = Button.transform.Find("StarSilver");
             starSprite = ButtonTransform.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
-            ButtonTransform = Button.transform.Find("StarGold") as UnityEngine.Transform;
+            ButtonTransform = Button.transform.Find("StarGold");
             starSprite = ButtonTransform.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
-            ButtonTransform = Button.transform.Find("StarEmpty") as UnityEngine.Transform;
+            ButtonTransform = Button.transform.Find("StarEmpty");
             starSprite = ButtonTransform.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
             
             // Example with lockedLevel 5: buttons 1 to 4 pass this test and show a star, buttons 5
             // to 15 show the lock.
             if(lockedLevel < i+1)
-                ButtonTransform = Button.transform.Find("Locked") as UnityEngine.Transform;
+                ButtonTransform = Button.transform.Find("Locked");
             else {
                 // Button i belongs to levelName[i-1], so button 1 reads the SR_Level01 score.
                 int hiscore = UnityEngine.PlayerPrefs.GetInt(levelName[i-1]);
                 
                 if(hiscore == lowScore)
-                    ButtonTransform = Button.transform.Find("StarBronze") as UnityEngine.Transform;
+                    ButtonTransform = Button.transform.Find("StarBronze");
                 else if(hiscore == mediumScore)
-                    ButtonTransform = Button.transform.Find("StarSilver") as UnityEngine.Transform;
+                    ButtonTransform = Button.transform.Find("StarSilver");
                 else if(hiscore == fullScore)
-                    ButtonTransform = Button.transform.Find("StarGold") as UnityEngine.Transform;
+                    ButtonTransform = Button.transform.Find("StarGold");
                 else
-                    ButtonTransform = Button.transform.Find("StarEmpty") as UnityEngine.Transform;
+                    ButtonTransform = Button.transform.Find("StarEmpty");
             }
             // ButtonTransform now points to the single overlay chosen above, either the lock or
             // one star.
@@ -253,18 +253,18 @@ public class MainMenu : UnityEngine.MonoBehaviour
         // The veteran endless mode opens when lockedLevel reaches 9, matching the lockedLevel <= 8
         // test in LevelEndlessVeteran.
         if(lockedLevel < 9) {
-            Button = UnityEngine.GameObject.Find("VeteranSpriteLocked") as UnityEngine.GameObject;
+            Button = UnityEngine.GameObject.Find("VeteranSpriteLocked");
             starSprite = Button.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(false);
-            Button = UnityEngine.GameObject.Find("VeteranSprite") as UnityEngine.GameObject;
+            Button = UnityEngine.GameObject.Find("VeteranSprite");
             starSprite = Button.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
         }
         else {
-            Button = UnityEngine.GameObject.Find("VeteranSpriteLocked") as UnityEngine.GameObject;
+            Button = UnityEngine.GameObject.Find("VeteranSpriteLocked");
             starSprite = Button.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(true);
-            Button = UnityEngine.GameObject.Find("VeteranSprite") as UnityEngine.GameObject;
+            Button = UnityEngine.GameObject.Find("VeteranSprite");
             starSprite = Button.gameObject.GetComponent("PackedSprite") as PackedSprite;
             starSprite.Hide(false);
         }

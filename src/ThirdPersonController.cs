@@ -286,14 +286,14 @@ public class ThirdPersonController : MonoBehaviour {
 		
 		if(!(playerSpeed >= maxSpeed) && !(animation.IsPlaying("shake") || animation.IsPlaying("die"))) {
 		playerSpeed += 1.5f;
-		animation["run"].speed = playerSpeed/65	;
+		animation["run"].speed = playerSpeed/maxSpeed;
 		}
 		
 		
 		} else {
 			
 			playerSpeed -= 0.6f;
-			animation["run"].speed = playerSpeed/65;
+			animation["run"].speed = playerSpeed/maxSpeed;
 			
 			if(playerSpeed < 0) {
 				
