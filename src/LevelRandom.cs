@@ -4,7 +4,7 @@ public class LevelRandom : MonoBehaviour
 {
 	private GameObject lastObstacle;
 	private GameObject currentObstacle;
-	private GameObject obj;
+	private GameObject obstacle;
 
 	private int obstacleType;
 	private int lastObstacleType;
@@ -14,7 +14,7 @@ public class LevelRandom : MonoBehaviour
 	private int meters;
 	
 	private int obstZ;
-	private obstPrefs testObj;
+	private obstPrefs obstacleInst;
 	
 	private GameObject ground;
 	
@@ -252,14 +252,14 @@ public class LevelRandom : MonoBehaviour
 		else if (obstacleType == 11)
 			currentObstacle = obstacleSlideWide1Prefab;
 			
-		obj = (GameObject) Instantiate(currentObstacle, new Vector3(0, 0, 0), Quaternion.identity);
-		testObj = obj.GetComponent("obstPrefs") as obstPrefs;
+		obstacle = (GameObject) Instantiate(currentObstacle, new Vector3(0, 0, 0), Quaternion.identity);
+		obstacleInst = obstacle.GetComponent("obstPrefs") as obstPrefs;
 		
-		obj.transform.position = new Vector3(0, 0, obstZ + testObj.obstOffset);	
+		obstacle.transform.position = new Vector3(0, 0, obstZ + obstacleInst.obstOffset);	
 				
-		Destroy(obj, 30);
+		Destroy(obstacle, 30);
 
-		obstZ = (int)(obstZ + (obstaclePadding + testObj.obstPadding + testObj.obstWidth));
+		obstZ = (int)(obstZ + (obstaclePadding + obstacleInst.obstPadding + obstacleInst.obstWidth));
 	}
 	
 	// Check to see if members are the same

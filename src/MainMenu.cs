@@ -85,7 +85,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
     /// </summary>
     public static bool isOF = false;
     public static OpenFeintFacade of;
-    string name1 = "Stellar Escape";
+    string appName = "Stellar Escape";
     string key = "YOUR_OPENFEINT_KEY";
     string secret = "YOUR_OPENFEINT_SECRET";
     string id = "YOUR_OPENFEINT_APP_ID";
@@ -118,7 +118,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
         else if (UnityEngine.PlayerPrefs.GetInt("of") == 1) {
             isOF = true;
             of = new OpenFeintFacade();
-            of.Init(name1, key, secret, id, 1);
+            of.Init(appName, key, secret, id, 1);
         }
         
         // Scene names indexed by levelNumber - 1; the first fifteen also serve as the PlayerPrefs
@@ -579,7 +579,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
         UnityEngine.PlayerPrefs.SetInt("of", 1);
         isOF = true;
         of = new OpenFeintFacade();
-        of.Init(name1, key, secret, id, 2);
+        of.Init(appName, key, secret, id, 2);
     }
     /// <summary>
     /// Saving 2 stops Awake from queuing the leaderboard prompt; the player can still reach it
