@@ -13,7 +13,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L3_KeysAndTapsPlayTheirMovesAndSlideSoundsWithFallingPitch()
+	public void KeysAndTapsPlayTheirMovesAndSlideSoundsWithFallingPitch()
 	{
 		Running();
 		Program.Key("up");
@@ -48,7 +48,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L3_AMoveChainsOnlyPastItsWindowAndAReleaseClearsThePress()
+	public void AMoveChainsOnlyPastItsWindowAndAReleaseClearsThePress()
 	{
 		Running();
 		Program.Key("up");
@@ -78,7 +78,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L4_AHitCostsALifeWithShockThenSpares2Point1Seconds()
+	public void AHitCostsALifeWithShockThenSpares2Point1Seconds()
 	{
 		Running();
 		float placed = Play.Meters();
@@ -102,7 +102,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L4_TheLastLifeLostEndsTheGameWithDeath()
+	public void TheLastLifeLostEndsTheGameWithDeath()
 	{
 		Running();
 		Program.Place("Object_SlowmoStart_prefab", 2);
@@ -118,7 +118,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L5_ATubeTakenGoesDownUntilItsExitAndOneMissedIsTakenBack()
+	public void ATubeTakenGoesDownUntilItsExitAndOneMissedIsTakenBack()
 	{
 		Running();
 		Program.Place("Obstacle_Tube1_prefab", 10);
@@ -143,7 +143,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L5_TheSwingBarHoldsASwingWhileTheHeadIsUnderIt()
+	public void TheSwingBarHoldsASwingWhileTheHeadIsUnderIt()
 	{
 		Running();
 		GameObject bar = Scenes.Trigger("Obstacle_Swing1_prefab", 100);
@@ -158,7 +158,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L5_SlowMotionHalvesTimeAndPitchAndSwapsTheMusicUntilItStops()
+	public void SlowMotionHalvesTimeAndPitchAndSwapsTheMusicUntilItStops()
 	{
 		Running();
 		Program.Place("Object_SlowmoStart_prefab", 5);
@@ -180,7 +180,7 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void L5_MovingObstaclesStartTheirMoveAtARandomPoint()
+	public void MovingObstaclesStartTheirMoveAtARandomPoint()
 	{
 		Play.Fresh();
 		Program.Tap("LevelEndlessRookie");

@@ -32,7 +32,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void E1_GroundAndObstaclesAreLaidAheadAndClearedAfterwards()
+	public void GroundAndObstaclesAreLaidAheadAndClearedAfterwards()
 	{
 		Endless("LevelEndlessRookie");
 		GameObject ground = Clones("Object_Ground2_prefab")[2];
@@ -52,7 +52,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void E1_RookiePaddingShrinksTo8NoKindComesThriceAndTubesComeAt25And31Of31()
+	public void RookiePaddingShrinksTo8NoKindComesThriceAndTubesComeAt25And31Of31()
 	{
 		Endless("LevelEndlessRookie");
 		GameObject[] placed = Placed(300);
@@ -67,7 +67,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void E1_VeteranPaddingShrinksTo6OnTheFirstGround()
+	public void VeteranPaddingShrinksTo6OnTheFirstGround()
 	{
 		Endless("LevelEndlessVeteran");
 		int[] paddings = Paddings(Placed(300));
@@ -79,7 +79,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void E1_RookieMovesTheRearBackgroundAheadInTurn()
+	public void RookieMovesTheRearBackgroundAheadInTurn()
 	{
 		Endless("LevelEndlessRookie");
 		Play.Move(40);
@@ -93,7 +93,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void E2_EndlessOverSavesAndReportsTheDistanceAndRetryPlaysTheSameMode()
+	public void EndlessOverSavesAndReportsTheDistanceAndRetryPlaysTheSameMode()
 	{
 		Endless("LevelEndlessRookie", ("of", 1));
 		Program.Tap("ButtonStart");
@@ -123,7 +123,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void E2_EachModeHasItsDistanceAchievementsAndOnlyABetterDistanceIsSaved()
+	public void EachModeHasItsDistanceAchievementsAndOnlyABetterDistanceIsSaved()
 	{
 		Endless("LevelEndlessVeteran", ("SR_RandomLevelVeteran", 5000), ("of", 1));
 		DieAt(1500);

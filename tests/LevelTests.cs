@@ -5,7 +5,7 @@ using Xunit;
 public class LevelTests
 {
 	[Fact]
-	public void L1_LevelOpensOnItsStartScreenAndStartsOnTheStartTap()
+	public void LevelOpensOnItsStartScreenAndStartsOnTheStartTap()
 	{
 		Play.Level(1);
 		Program.Run(30);
@@ -22,7 +22,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L2_RunSpeedsUpCountsMetersOnGroundLaidForTheLevelWithFootsteps()
+	public void RunSpeedsUpCountsMetersOnGroundLaidForTheLevelWithFootsteps()
 	{
 		Play.Level(1);
 		float[] ground = Engine.scene.Where(g => g.name == "Object_Ground_prefab(Clone)").Select(g => g.transform.position.z).ToArray();
@@ -46,7 +46,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L6_PauseHoldsTheRunAndResumeGoesOn()
+	public void PauseHoldsTheRunAndResumeGoesOn()
 	{
 		Play.Level(1);
 		Program.Tap("ButtonStart");
@@ -61,7 +61,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_CompletedLevelScoresUnlocksSavesReportsAndShowsItsPanelAfterASlowDown()
+	public void CompletedLevelScoresUnlocksSavesReportsAndShowsItsPanelAfterASlowDown()
 	{
 		Play.Level(1, ("of", 1));
 		Program.Tap("ButtonStart");
@@ -84,7 +84,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_LostLivesScoreLessAndNothingIsReportedWithoutOptingIn()
+	public void LostLivesScoreLessAndNothingIsReportedWithoutOptingIn()
 	{
 		Play.Level(1);
 		Program.Place("Obstacle_Jump1_prefab", 5);
@@ -102,7 +102,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_ReplayOfAnOpenLevelNeitherUnlocksNorLowersItsSavedScore()
+	public void ReplayOfAnOpenLevelNeitherUnlocksNorLowersItsSavedScore()
 	{
 		Play.Level(1, ("Locked Level", 5), ("SR_Level01", 100), ("of", 1));
 		Program.Place("Obstacle_Jump1_prefab", 5);
@@ -118,7 +118,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L7_TheEndMarkerCountsOnlyPast100MetersAndLevel15FinishesTheGame()
+	public void TheEndMarkerCountsOnlyPast100MetersAndLevel15FinishesTheGame()
 	{
 		Play.Level(15);
 		Program.Place("Object_Ground_End_prefab", 50);
@@ -133,7 +133,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L8_LostLevelShowsItsFailurePanelAfterAPause()
+	public void LostLevelShowsItsFailurePanelAfterAPause()
 	{
 		Play.Level(1);
 		Program.Place("Obstacle_Jump1_prefab", 5);
@@ -151,7 +151,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L9_NextAndRetryGoStraightIntoTheRunAndMenuReturnsToThePlayPanel()
+	public void NextAndRetryGoStraightIntoTheRunAndMenuReturnsToThePlayPanel()
 	{
 		Play.Level(1);
 		Program.Tap("ButtonStart");

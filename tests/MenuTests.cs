@@ -11,7 +11,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_FirstStartOpensMainThenLeaderboardPromptAndWritesDefaults()
+	public void FirstStartOpensMainThenLeaderboardPromptAndWritesDefaults()
 	{
 		Play.Fresh();
 		Program.Run(1);
@@ -33,7 +33,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_EachLevelButtonShowsOneOverlayForItsLockOrExactScore()
+	public void EachLevelButtonShowsOneOverlayForItsLockOrExactScore()
 	{
 		Play.Fresh(("Locked Level", 5), ("SR_Level01", 100), ("SR_Level02", 75), ("SR_Level03", 50), ("SR_Level04", 60), ("SR_Level05", 100));
 		string[] overlays = { "StarGold", "StarSilver", "StarBronze", "StarEmpty" };
@@ -44,7 +44,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_OpenLevelLoadsAfterTheLoadingPanelAndALockedOneDoesNothing()
+	public void OpenLevelLoadsAfterTheLoadingPanelAndALockedOneDoesNothing()
 	{
 		Play.Fresh(("Locked Level", 5), ("of", 2));
 		Program.Run(2);
@@ -61,7 +61,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_EndlessModesShareOneSceneAndVeteranOpensAtLockedLevel9()
+	public void EndlessModesShareOneSceneAndVeteranOpensAtLockedLevel9()
 	{
 		Play.Fresh(("Locked Level", 8));
 		Program.Tap("LevelEndlessVeteran");
@@ -82,7 +82,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_SoundToggleMutesSavesAndIsRestoredAtTheNextStart()
+	public void SoundToggleMutesSavesAndIsRestoredAtTheNextStart()
 	{
 		Play.Fresh();
 		Program.Tap("ToggleSound");
@@ -98,7 +98,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_VibrateOffIsSavedRestoredAndKeepsAShockStill()
+	public void VibrateOffIsSavedRestoredAndKeepsAShockStill()
 	{
 		Play.Fresh(("of", 2));
 		Program.Tap("ToggleVibrate");
@@ -115,7 +115,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_LeaderboardOptInOpensTheDashboardAndOptOutStopsThePrompt()
+	public void LeaderboardOptInOpensTheDashboardAndOptOutStopsThePrompt()
 	{
 		Play.Fresh();
 		Program.Tap("OFYes");
@@ -134,7 +134,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_EscapeBringsTheExitPanel()
+	public void EscapeBringsTheExitPanel()
 	{
 		Play.Fresh(("of", 2));
 		Program.Run(2);
